@@ -1,0 +1,37 @@
+using System;
+using Epicor.ServiceModel.Channels;
+using Ice.Lib.Framework;
+using Ice.Lib.Searches;
+using Ice.Lib.ExtendedProps;
+using Ice.Lib;
+using Ice.BO;
+using Ice.Contracts;
+using System.Windows.Forms;
+using Ice.Lib.Localization;
+
+namespace Ice.Lib.App
+{
+	/// <summary>
+	/// Entry point that wires the transaction to its form.
+	/// </summary>
+	public class Launch : EpiBaseLaunch
+	{
+		/// <summary>
+		/// The transaction object must be built before the form, because the form's constructor
+		/// takes lTrans and would otherwise receive an unset value.
+		/// </summary>
+		protected override void InitializeLaunch()
+		{
+			// Create Object of data transaction class
+			lTrans = new Erp.UI.App.ContextMenuDataEntry.Transaction(this);
+
+			// Create Object of main window form
+			lForm = new Erp.UI.App.ContextMenuDataEntry.ContextMenuDataEntryForm(this.lTrans);
+
+		}
+
+		public Launch()
+		{
+		}
+	}
+}
