@@ -1,13 +1,9 @@
 using System;
-using Epicor.ServiceModel.Channels;
 using Ice.Lib.Framework;
 using Ice.Lib.Searches;
-using Ice.Lib.ExtendedProps;
 using Ice.Lib;
 using Ice.BO;
-using Ice.Contracts;
 using System.Windows.Forms;
-using Ice.Lib.Localization;
 
 namespace Ice.Lib.App
 {
