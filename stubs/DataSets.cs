@@ -5,6 +5,7 @@ namespace Ice.BO
     using System;
     using System.Data;
     using System.Runtime.CompilerServices;
+    using static ContextMenuDataDataSet;
 
     /// <summary>
     /// A typed table whose columns are named in one string. MenuOrder and SeqNum are integers,
@@ -31,7 +32,7 @@ namespace Ice.BO
             return (DataRow)Activator.CreateInstance(typeof(TRow), builder);
         }
 
-        protected TRow NewTypedRow()
+        internal TRow NewTypedRow()
         {
             return (TRow)NewRow();
         }
@@ -68,40 +69,49 @@ namespace Ice.BO
     public class LikeRow : BORow
     {
         public LikeRow(DataRowBuilder builder) : base(builder) { }
-        public string LikeID { get { return Text(); } set { Set(value); } }
+        public string LikeID { get => Text(); set => Set(value); }
     }
 
     public class KeyRow : LikeRow
     {
         public KeyRow(DataRowBuilder builder) : base(builder) { }
-        public string ContextTypeCode { get { return Text(); } set { Set(value); } }
+        public string ContextTypeCode { get => Text(); set => Set(value); }
     }
 
     public class MenuRow : KeyRow
     {
         public MenuRow(DataRowBuilder builder) : base(builder) { }
-        public string ContextMenuID { get { return Text(); } set { Set(value); } }
+        public string ContextMenuID => Text();
     }
 
     public class CallerRow : MenuRow
     {
         public CallerRow(DataRowBuilder builder) : base(builder) { }
-        public string CalledFrom { get { return Text(); } set { Set(value); } }
+        public string CalledFrom => Text();
     }
 
     /// <summary>The ContextMenuData tables, keyed as the database keys ContextMenu.</summary>
     public class ContextMenuDataDataSet : DataSet
     {
-        public readonly ContextMenuDataTable ContextMenu = new ContextMenuDataTable();
-        public readonly ContextMenuItemDataTable ContextMenuItem = new ContextMenuItemDataTable();
-        public readonly ContextValidationDataTable ContextValidation = new ContextValidationDataTable();
-        public readonly SearchOptionDataTable SearchOption = new SearchOptionDataTable();
-        public readonly LaunchOptionDataTable LaunchOption = new LaunchOptionDataTable();
-        public readonly AlternateKeyDataTable AlternateKey = new AlternateKeyDataTable();
-        public readonly AlternateKeyBindingDataTable AlternateKeyBinding = new AlternateKeyBindingDataTable();
-        public readonly WhereClauseBindingDataTable WhereClauseBinding = new WhereClauseBindingDataTable();
-        public readonly WhereClauseTokenDataTable WhereClauseToken = new WhereClauseTokenDataTable();
-        public readonly AlternateKeyLikeDataTable AlternateKeyLike = new AlternateKeyLikeDataTable();
+        public readonly BOTable<ContextMenuRow> ContextMenu = new BOTable<ContextMenuRow>("ContextMenu", "ContextTypeCode LikeID Description");
+        public readonly BOTable<ContextMenuItemRow> ContextMenuItem = new BOTable<ContextMenuItemRow>("ContextMenuItem",
+            "ContextTypeCode LikeID ContextMenuID ContextMenuText TrackerID MenuOrder AdapterID ProcessCall ProcessType MenuID SearchMode "
+            + "QSBaseDefault QSContextDefault QSValidation");
+        public readonly BOTable<ContextValidationRow> ContextValidation = new BOTable<ContextValidationRow>("ContextValidation",
+            "ContextTypeCode LikeID ValidationAdapter ValidationType RetrieverCombo");
+        public readonly BOTable<SearchOptionRow> SearchOption = new BOTable<SearchOptionRow>("SearchOption", "ContextTypeCode LikeID ContextMenuID CalledFrom");
+        public readonly BOTable<LaunchOptionRow> LaunchOption = new BOTable<LaunchOptionRow>("LaunchOption",
+            "ContextTypeCode LikeID ContextMenuID CalledFrom SeqNum LaunchModal EpiReadOnly SuppressPublisher ContextValue");
+        public readonly BOTable<AlternateKeyRow> AlternateKey = new BOTable<AlternateKeyRow>("AlternateKey",
+            "ContextTypeCode LikeID ContextMenuID CalledFrom SeqNum CurrentBinding ContextValue");
+        public readonly BOTable<AlternateKeyBindingRow> AlternateKeyBinding = new BOTable<AlternateKeyBindingRow>("AlternateKeyBinding",
+            "ContextTypeCode LikeID ContextMenuID CalledFrom CurrentBinding SeqNum AlternateKeyBinding");
+        public readonly BOTable<WhereClauseBindingRow> WhereClauseBinding = new BOTable<WhereClauseBindingRow>("WhereClauseBinding",
+            "ContextTypeCode LikeID ContextMenuID CalledFrom CurrentBinding SearchTable SearchTitle WhereClauseString");
+        public readonly BOTable<WhereClauseTokenRow> WhereClauseToken = new BOTable<WhereClauseTokenRow>("WhereClauseToken",
+            "ContextTypeCode LikeID ContextMenuID CalledFrom CurrentBinding SeqNum BindingToken");
+        public readonly BOTable<AlternateKeyLikeRow> AlternateKeyLike = new BOTable<AlternateKeyLikeRow>("AlternateKeyLike",
+            "ContextTypeCode LikeID ContextMenuID SeqNum LikeField");
 
         public ContextMenuDataDataSet()
         {
@@ -111,55 +121,30 @@ namespace Ice.BO
             ContextMenu.PrimaryKey = new[] { ContextMenu.Columns["ContextTypeCode"], ContextMenu.Columns["LikeID"] };
         }
 
-        public class ContextMenuDataTable : BOTable<ContextMenuRow>
-        {
-            public ContextMenuDataTable() : base("ContextMenu", "ContextTypeCode LikeID Description") { }
-            public ContextMenuRow NewContextMenuRow() { return NewTypedRow(); }
-        }
-
         public class ContextMenuRow : KeyRow
         {
             public ContextMenuRow(DataRowBuilder builder) : base(builder) { }
-            public string Description { get { return Text(); } set { Set(value); } }
-        }
-
-        public class ContextMenuItemDataTable : BOTable<ContextMenuItemRow>
-        {
-            public ContextMenuItemDataTable() : base("ContextMenuItem", "ContextTypeCode LikeID ContextMenuID ContextMenuText TrackerID MenuOrder "
-                + "AdapterID ProcessCall ProcessType MenuID SearchMode QSBaseDefault QSContextDefault QSValidation") { }
-            public ContextMenuItemRow NewContextMenuItemRow() { return NewTypedRow(); }
+            public string Description { get => Text(); set => Set(value); }
         }
 
         public class ContextMenuItemRow : MenuRow
         {
             public ContextMenuItemRow(DataRowBuilder builder) : base(builder) { }
-            public string ContextMenuText { get { return Text(); } set { Set(value); } }
-            public string TrackerID { get { return Text(); } set { Set(value); } }
-            public int MenuOrder { get { return Number(); } set { Set(value); } }
-            public string AdapterID { get { return Text(); } set { Set(value); } }
-            public string ProcessCall { get { return Text(); } set { Set(value); } }
-            public string ProcessType { get { return Text(); } set { Set(value); } }
-            public string MenuID { get { return Text(); } set { Set(value); } }
-            public string SearchMode { get { return Text(); } set { Set(value); } }
-        }
-
-        public class ContextValidationDataTable : BOTable<ContextValidationRow>
-        {
-            public ContextValidationDataTable() : base("ContextValidation", "ContextTypeCode LikeID ValidationAdapter ValidationType RetrieverCombo") { }
-            public ContextValidationRow NewContextValidationRow() { return NewTypedRow(); }
+            public string ContextMenuText => Text();
+            public string TrackerID { get => Text(); set => Set(value); }
+            public int MenuOrder { get => Number(); set => Set(value); }
+            public string AdapterID => Text();
+            public string ProcessCall => Text();
+            public string ProcessType => Text();
+            public string MenuID => Text();
+            public string SearchMode => Text();
         }
 
         public class ContextValidationRow : KeyRow
         {
             public ContextValidationRow(DataRowBuilder builder) : base(builder) { }
-            public string ValidationAdapter { get { return Text(); } set { Set(value); } }
-            public string ValidationType { get { return Text(); } set { Set(value); } }
-        }
-
-        public class SearchOptionDataTable : BOTable<SearchOptionRow>
-        {
-            public SearchOptionDataTable() : base("SearchOption", "ContextTypeCode LikeID ContextMenuID CalledFrom") { }
-            public SearchOptionRow NewSearchOptionRow() { return NewTypedRow(); }
+            public string ValidationAdapter => Text();
+            public string ValidationType => Text();
         }
 
         public class SearchOptionRow : CallerRow
@@ -167,105 +152,82 @@ namespace Ice.BO
             public SearchOptionRow(DataRowBuilder builder) : base(builder) { }
         }
 
-        public class LaunchOptionDataTable : BOTable<LaunchOptionRow>
-        {
-            public LaunchOptionDataTable() : base("LaunchOption", "ContextTypeCode LikeID ContextMenuID CalledFrom SeqNum "
-                + "LaunchModal EpiReadOnly SuppressPublisher ContextValue") { }
-            public LaunchOptionRow NewLaunchOptionRow() { return NewTypedRow(); }
-        }
-
         public class LaunchOptionRow : CallerRow
         {
             public LaunchOptionRow(DataRowBuilder builder) : base(builder) { }
-            public int SeqNum { get { return Number(); } set { Set(value); } }
-            public bool LaunchModal { get { return Flag(); } set { Set(value); } }
-            public bool EpiReadOnly { get { return Flag(); } set { Set(value); } }
-            public bool SuppressPublisher { get { return Flag(); } set { Set(value); } }
-            public string ContextValue { get { return Text(); } set { Set(value); } }
-        }
-
-        public class AlternateKeyDataTable : BOTable<AlternateKeyRow>
-        {
-            public AlternateKeyDataTable() : base("AlternateKey", "ContextTypeCode LikeID ContextMenuID CalledFrom SeqNum CurrentBinding ContextValue") { }
-            public AlternateKeyRow NewAlternateKeyRow() { return NewTypedRow(); }
+            public int SeqNum { get => Number(); set => Set(value); }
+            public bool LaunchModal => Flag();
+            public bool EpiReadOnly => Flag();
+            public bool SuppressPublisher => Flag();
+            public string ContextValue => Text();
         }
 
         public class AlternateKeyRow : CallerRow
         {
             public AlternateKeyRow(DataRowBuilder builder) : base(builder) { }
-            public int SeqNum { get { return Number(); } set { Set(value); } }
-            public string CurrentBinding { get { return Text(); } set { Set(value); } }
-            public string ContextValue { get { return Text(); } set { Set(value); } }
-        }
-
-        public class AlternateKeyBindingDataTable : BOTable<AlternateKeyBindingRow>
-        {
-            public AlternateKeyBindingDataTable() : base("AlternateKeyBinding", "ContextTypeCode LikeID ContextMenuID CalledFrom CurrentBinding SeqNum AlternateKeyBinding") { }
-            public AlternateKeyBindingRow NewAlternateKeyBindingRow() { return NewTypedRow(); }
+            public int SeqNum { get => Number(); set => Set(value); }
+            public string CurrentBinding => Text();
+            public string ContextValue => Text();
         }
 
         public class AlternateKeyBindingRow : CallerRow
         {
             public AlternateKeyBindingRow(DataRowBuilder builder) : base(builder) { }
-            public string CurrentBinding { get { return Text(); } set { Set(value); } }
-            public int SeqNum { get { return Number(); } set { Set(value); } }
-            public string AlternateKeyBinding { get { return Text(); } set { Set(value); } }
-        }
-
-        public class WhereClauseBindingDataTable : BOTable<WhereClauseBindingRow>
-        {
-            public WhereClauseBindingDataTable() : base("WhereClauseBinding", "ContextTypeCode LikeID ContextMenuID CalledFrom CurrentBinding "
-                + "SearchTable SearchTitle WhereClauseString") { }
-            public WhereClauseBindingRow NewWhereClauseBindingRow() { return NewTypedRow(); }
+            public string CurrentBinding => Text();
+            public int SeqNum { get => Number(); set => Set(value); }
+            public string AlternateKeyBinding => Text();
         }
 
         public class WhereClauseBindingRow : CallerRow
         {
             public WhereClauseBindingRow(DataRowBuilder builder) : base(builder) { }
-            public string CurrentBinding { get { return Text(); } set { Set(value); } }
-            public string SearchTable { get { return Text(); } set { Set(value); } }
-            public string SearchTitle { get { return Text(); } set { Set(value); } }
-            public string WhereClauseString { get { return Text(); } set { Set(value); } }
-        }
-
-        public class WhereClauseTokenDataTable : BOTable<WhereClauseTokenRow>
-        {
-            public WhereClauseTokenDataTable() : base("WhereClauseToken", "ContextTypeCode LikeID ContextMenuID CalledFrom CurrentBinding SeqNum BindingToken") { }
-            public WhereClauseTokenRow NewWhereClauseTokenRow() { return NewTypedRow(); }
+            public string CurrentBinding => Text();
+            public string SearchTable => Text();
+            public string SearchTitle => Text();
+            public string WhereClauseString => Text();
         }
 
         public class WhereClauseTokenRow : CallerRow
         {
             public WhereClauseTokenRow(DataRowBuilder builder) : base(builder) { }
-            public string CurrentBinding { get { return Text(); } set { Set(value); } }
-            public int SeqNum { get { return Number(); } set { Set(value); } }
-            public string BindingToken { get { return Text(); } set { Set(value); } }
-        }
-
-        public class AlternateKeyLikeDataTable : BOTable<AlternateKeyLikeRow>
-        {
-            public AlternateKeyLikeDataTable() : base("AlternateKeyLike", "ContextTypeCode LikeID ContextMenuID SeqNum LikeField") { }
-            public AlternateKeyLikeRow NewAlternateKeyLikeRow() { return NewTypedRow(); }
+            public string CurrentBinding => Text();
+            public int SeqNum { get => Number(); set => Set(value); }
+            public string BindingToken => Text();
         }
 
         public class AlternateKeyLikeRow : MenuRow
         {
             public AlternateKeyLikeRow(DataRowBuilder builder) : base(builder) { }
-            public int SeqNum { get { return Number(); } set { Set(value); } }
-            public string LikeField { get { return Text(); } set { Set(value); } }
+            public int SeqNum { get => Number(); set => Set(value); }
+            public string LikeField => Text();
         }
+    }
+
+    /// <summary>The new-row method of each ContextMenuData table, by the table's name.</summary>
+    public static class ContextMenuDataTables
+    {
+        public static ContextMenuRow NewContextMenuRow(this BOTable<ContextMenuRow> table) => table.NewTypedRow();
+        public static ContextMenuItemRow NewContextMenuItemRow(this BOTable<ContextMenuItemRow> table) => table.NewTypedRow();
+        public static ContextValidationRow NewContextValidationRow(this BOTable<ContextValidationRow> table) => table.NewTypedRow();
+        public static SearchOptionRow NewSearchOptionRow(this BOTable<SearchOptionRow> table) => table.NewTypedRow();
+        public static LaunchOptionRow NewLaunchOptionRow(this BOTable<LaunchOptionRow> table) => table.NewTypedRow();
+        public static AlternateKeyRow NewAlternateKeyRow(this BOTable<AlternateKeyRow> table) => table.NewTypedRow();
+        public static AlternateKeyBindingRow NewAlternateKeyBindingRow(this BOTable<AlternateKeyBindingRow> table) => table.NewTypedRow();
+        public static WhereClauseBindingRow NewWhereClauseBindingRow(this BOTable<WhereClauseBindingRow> table) => table.NewTypedRow();
+        public static WhereClauseTokenRow NewWhereClauseTokenRow(this BOTable<WhereClauseTokenRow> table) => table.NewTypedRow();
+        public static AlternateKeyLikeRow NewAlternateKeyLikeRow(this BOTable<AlternateKeyLikeRow> table) => table.NewTypedRow();
     }
 
     public class MenuItemRow : LikeRow
     {
         public MenuItemRow(DataRowBuilder builder) : base(builder) { }
-        public string MenuItemName { get { return Text(); } set { Set(value); } }
+        public string MenuItemName => Text();
     }
 
     public class MenuCallerRow : MenuItemRow
     {
         public MenuCallerRow(DataRowBuilder builder) : base(builder) { }
-        public string CalledFrom { get { return Text(); } set { Set(value); } }
+        public string CalledFrom => Text();
     }
 
     /// <summary>The system's context menus as their XML format reads, one table for each part of it.</summary>
@@ -299,7 +261,7 @@ namespace Ice.BO
         public class ContextMenuTableRow : LikeRow
         {
             public ContextMenuTableRow(DataRowBuilder builder) : base(builder) { }
-            public string Description { get { return Text(); } set { Set(value); } }
+            public string Description => Text();
         }
 
         public class ContextMenuItemRow : LikeRow { public ContextMenuItemRow(DataRowBuilder builder) : base(builder) { } }
@@ -327,8 +289,8 @@ namespace Ice.BO
         public class XXXDefRow : BORow
         {
             public XXXDefRow(DataRowBuilder builder) : base(builder) { }
-            public string TypeCode { get { return Text(); } set { Set(value); } }
-            public string Content { get { return Text(); } set { Set(value); } }
+            public string TypeCode => Text();
+            public string Content => Text();
         }
     }
 }
