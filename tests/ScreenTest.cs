@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -54,6 +55,24 @@ namespace ContextMenuDataEntry.Tests
         protected ContextMenuDataDataSet Loaded
         {
             get { return (ContextMenuDataDataSet)trans.EpiDataViews["ContextMenu"].dataView.Table.DataSet; }
+        }
+
+        protected DataView Grid
+        {
+            get { return (DataView)form.grid.DataSource; }
+        }
+
+        protected string[] GridLikeIDs
+        {
+            get { return Grid.Cast<DataRowView>().Select(row => row["ContextTypeCode"] + " " + row["LikeID"]).ToArray(); }
+        }
+
+        /// <summary>Makes the grid's row of that LikeID the current row.</summary>
+        protected DataRow Select(string likeID)
+        {
+            BindingManagerBase position = form.BindingContext[Grid];
+            position.Position = Grid.Cast<DataRowView>().ToList().FindIndex(row => (string)row["LikeID"] == likeID);
+            return ((DataRowView)position.Current).Row;
         }
 
         protected void Tool(string name)
