@@ -45,8 +45,7 @@ namespace ContextMenuDataEntry.Tests
             other.btnSearch.PerformClick();
             Select("CustID")["Description"] = "Customers";
             Tool("Save");
-            other.BindingContext[other.grid.DataSource].Position = 1;
-            ((System.Data.DataRowView)other.BindingContext[other.grid.DataSource].Current)["Description"] = "Parts";
+            Select("PartNum", other)["Description"] = "Parts";
             other.toolbar.Items["Save"].PerformClick();
             other.Close();
             Restart();

@@ -67,11 +67,13 @@ namespace ContextMenuDataEntry.Tests
             get { return Grid.Cast<DataRowView>().Select(row => row["ContextTypeCode"] + " " + row["LikeID"]).ToArray(); }
         }
 
-        /// <summary>Makes the grid's row of that LikeID the current row.</summary>
-        protected DataRow Select(string likeID)
+        /// <summary>Makes the grid's row of that LikeID the current row, on this screen or the one named.</summary>
+        protected DataRow Select(string likeID, ContextMenuDataEntryForm screen = null)
         {
-            BindingManagerBase position = form.BindingContext[Grid];
-            position.Position = Grid.Cast<DataRowView>().ToList().FindIndex(row => (string)row["LikeID"] == likeID);
+            screen = screen ?? form;
+            DataView grid = (DataView)screen.grid.DataSource;
+            BindingManagerBase position = screen.BindingContext[grid];
+            position.Position = grid.Cast<DataRowView>().ToList().FindIndex(row => (string)row["LikeID"] == likeID);
             return ((DataRowView)position.Current).Row;
         }
 
