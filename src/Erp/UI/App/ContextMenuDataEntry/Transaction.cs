@@ -132,9 +132,8 @@ namespace Erp.UI.App.ContextMenuDataEntry
             adapter.InvokeSearch(sO);
 
             // These previous-key values are shared by every loop below and are never cleared
-            // between tables. Only seqNum is reset, and only before LaunchOptions. So the first
-            // row of a table keeps counting from the last row of the table before it when its keys
-            // match.
+            // between tables. seqNum is reset to 0 before each table that it numbers, so the first
+            // row of a table counts 1 even when its keys match the last row of the table before it.
             string prevMenuItemName = "";
             string prevLikeID = "";
             string prevCalledFrom = "";
@@ -240,6 +239,7 @@ namespace Erp.UI.App.ContextMenuDataEntry
                 adapter.ContextMenuDataData.LaunchOption.Rows.Add(cmLaunchRow);
                 adapter.Update();
             }
+            seqNum = 0;
             // Runs are keyed on LikeID, MenuItemName and CalledFrom. For example, three
             // consecutive rows with the same three keys get 1, 2, 3, and the next different row
             // gets 1.
@@ -267,6 +267,7 @@ namespace Erp.UI.App.ContextMenuDataEntry
                 adapter.ContextMenuDataData.AlternateKey.Rows.Add(cmAlternateKeyRow);
                 adapter.Update();
             }
+            seqNum = 0;
             foreach (ContextMenuDataSet.AlternateKeyBindingRow row in ds.AlternateKeyBinding)
             {
                 if (prevLikeID.Equals(row.LikeID) && prevMenuItemName.Equals(row.MenuItemName) && prevCalledFrom.Equals(row.CalledFrom))
@@ -305,6 +306,7 @@ namespace Erp.UI.App.ContextMenuDataEntry
                 adapter.ContextMenuDataData.WhereClauseBinding.Rows.Add(cmWhereClauseBindingRow);
                 adapter.Update();
             }
+            seqNum = 0;
             foreach (ContextMenuDataSet.WhereClauseTokensRow row in ds.WhereClauseTokens)
             {
                 if (prevLikeID.Equals(row.LikeID) && prevMenuItemName.Equals(row.MenuItemName) && prevCalledFrom.Equals(row.CalledFrom))
@@ -329,6 +331,7 @@ namespace Erp.UI.App.ContextMenuDataEntry
                 adapter.ContextMenuDataData.WhereClauseToken.Rows.Add(cmWhereClauseTokenRow);
                 adapter.Update();
             }
+            seqNum = 0;
             // CalledFrom is not part of the key here, but prevCalledFrom still keeps its last
             // value from the token loop.
             foreach (ContextMenuDataSet.AlternateKeyLikeRow row in ds.AlternateKeyLike)
