@@ -422,11 +422,11 @@ namespace Erp.UI.App.ContextMenuDataEntry
                     new XElement("MenuID", row.MenuID),
                     new XElement("AdapterID", row.AdapterID),
                     new XElement("SearchMode", row.SearchMode));
-                // Children are looked up by ContextMenuText. The import writes MenuItemName into
-                // both ContextMenuID and ContextMenuText, so the two match for imported rows.
-                addAlternateKeyLike(menuItemElement, likeID, row.ContextMenuText);
-                addSearchOptions(menuItemElement, likeID ,row.ContextMenuText);
-                addLaunchOption(menuItemElement, likeID, row.ContextMenuText);
+                // Children are looked up by ContextMenuID, the key that the import writes into
+                // them; ContextMenuText is only the name shown.
+                addAlternateKeyLike(menuItemElement, likeID, row.ContextMenuID);
+                addSearchOptions(menuItemElement, likeID ,row.ContextMenuID);
+                addLaunchOption(menuItemElement, likeID, row.ContextMenuID);
                 likeElement.Add(menuItemElement);
             }
         }
