@@ -515,7 +515,7 @@ namespace Erp.UI.App.ContextMenuDataEntry
                 menuItemElement.Add(launchOptionElement);
             }
         }
-        void addWhereClauseBinding(XElement searchOplaunchOptElement, string likeID, string menuItem, string calledFrom)
+        void addWhereClauseBinding(XElement searchCalledFromElement, string likeID, string menuItem, string calledFrom)
         {
             var whereClauseBindings = from whereClauseBinding in adapter.ContextMenuDataData.WhereClauseBinding.Rows.Cast<ContextMenuDataDataSet.WhereClauseBindingRow>()
                                    where whereClauseBinding.LikeID == likeID && whereClauseBinding.ContextMenuID == menuItem && whereClauseBinding.CalledFrom == calledFrom
@@ -539,7 +539,7 @@ namespace Erp.UI.App.ContextMenuDataEntry
                 {
                     whereClauseBindingElement.Add(new XElement("WhereClauseBindingToken", wcBindingTokenRow.BindingToken));
                 }
-                searchOplaunchOptElement.Add(whereClauseBindingElement);
+                searchCalledFromElement.Add(whereClauseBindingElement);
             }
         }
         void addAlternateKey(XElement launchOptElement, string likeID, string menuItem, string calledFrom)
@@ -582,7 +582,7 @@ namespace Erp.UI.App.ContextMenuDataEntry
         /// SelectSingleNode returns null and a NullReferenceException is thrown, and malformed XML
         /// makes LoadXml throw.
         /// </summary>
-        void  addContextValue(XElement alternateKeyElement, string contextValue)
+        void  addContextValue(XElement parentElement, string contextValue)
         {
             //There will almost always only be one context value, because the epi context value system
             //cannot handle N number of context value element pairs.  I added this plural version
@@ -607,7 +607,7 @@ namespace Erp.UI.App.ContextMenuDataEntry
             }
             wholeContextValueElement.Add(tokenElement);
             wholeContextValueElement.Add(new XElement("OperationDirectives", operationDirectives.InnerText));
-            alternateKeyElement.Add(wholeContextValueElement);
+            parentElement.Add(wholeContextValueElement);
         }
         /// <summary>
         /// Imports every stored GenXData entry whose key1 is CustomContextMenu. Each entry goes
