@@ -619,8 +619,7 @@ namespace Erp.UI.App.ContextMenuDataEntry
             GenXDataAdapter gAdapter = new GenXDataAdapter(this);
             gAdapter.BOConnect();
             Hashtable ht = new Hashtable();
-            string aksql = "key1 = 'CustomContextMenu'";
-            ht.Add("XXXDef", aksql);
+            ht.Add("XXXDef", "key1 = 'CustomContextMenu'");
             SearchOptions xsO = SearchOptions.CreateRuntimeSearch(ht, DataSetMode.MultiDataSetRow);
             gAdapter.InvokeSearch(xsO);
             foreach (GenXDataDataSet.XXXDefRow row in gAdapter.GenXDataData.XXXDef)
